@@ -1,0 +1,60 @@
+namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
+{
+  using System;
+  using System.ComponentModel;
+  using System.Windows.Forms;
+  using System.Windows.Forms.Design;
+  using System.Drawing.Design;
+
+  /// <summary>
+  /// Provides the ability to configure an air icon
+  /// via icon selection form (editor).
+  /// </summary>
+  public class AirCodeEditor : UITypeEditor
+  {
+    /// <summary>
+    /// Constructs a new instance of the AirCodeEditor class.
+    /// The constructor has been created to suppress a compiler warning 
+    /// on automatic constructor generation.
+    /// </summary>
+    public AirCodeEditor() : base()
+    { }
+
+    /// <summary>
+    /// Gets the editing style used for the Code property
+    /// </summary>
+    /// <param name="context">Type descriptor context</param>
+    /// <returns>DropDown edit style</returns>
+    public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
+    {
+      return UITypeEditorEditStyle.DropDown;
+    }
+
+    /// <summary>
+    /// Edits the specified object’s value using the editor style indicated by GetEditStyle.
+    /// </summary>
+    /// <param name="context">Type descriptor context</param>
+    /// <param name="provider">Service provider</param>
+    /// <param name="value">Value to edit</param>
+    /// <returns>New value</returns>
+    public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+    {
+      IWindowsFormsEditorService editorService = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
+
+      if (editorService != null)
+      {
+        // The "Air" name selects the air branch of the code tree.
+        SymbolCodesTree symbolsTree = new SymbolCodesTree(
+            (string)value,
+            "Air",
+            editorService);
+
+        editorService.DropDownControl(symbolsTree);
+
+        return symbolsTree.Code;
+      }
+
+      return value;
+    }
+  }
+}
