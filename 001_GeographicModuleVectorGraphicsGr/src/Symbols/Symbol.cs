@@ -11,6 +11,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
     using System.Xml;
 
     using GeographicModule.VectorGraphics;
+    using GeographicModule.VectorGraphics.Tools;
 
     /// <summary>
     /// Container class for military NATO symbol data. 
