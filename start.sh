@@ -1,0 +1,15 @@
+#!/usr/bin/env bash
+# Starts NVGClient from its working folder together with the stand-ins of the hosts it talks to
+# (stubs/): the NVG server, serving the layers of the folder given (stubs/NvgServer/layers by default).
+# Run it on an X display; with none, as 'xvfb-run -a ./start.sh'.
+set -eu
+cd "$(dirname "$0")"
+top=$(pwd)
+layers=$(realpath "${1:-stubs/NvgServer/layers}")
+dotnet build NVGClient.sln -nologo -v q
+mono stubs/NvgServer/bin/Debug/net48/NvgServer.exe "$layers" &
+pids=$!
+trap 'kill $pids 2>/dev/null' EXIT
+sleep 2
+cd 002_NVGClient/bin/Debug/net48
+mono NVGClient.exe
