@@ -669,7 +669,7 @@ namespace NVGClient {
 
      code = code.Replace('*','-');
      
-     string path = "bitmaps\\" + code + ".bmp";
+     string path = Path.Combine("bitmaps", code + ".bmp");
      string bitmapsDir = Path.GetFullPath("bitmaps").TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
      string fullPath = Path.GetFullPath(path);
      if(!fullPath.StartsWith(bitmapsDir, StringComparison.OrdinalIgnoreCase) || Path.GetFileName(fullPath) != code + ".bmp") {
