@@ -8,6 +8,31 @@ namespace Tests
   [Collection("NVGClient")]
   public class NvgClientTests
   {
+    private readonly NvgClientFixture fixture;
+
+    public NvgClientTests(NvgClientFixture fixture)
+    {
+      this.fixture = fixture;
+    }
+
+    private static T Find<T>(Form form, string name) where T : Control
+    {
+      return NvgClientFixture.Find<T>(form, name);
+    }
+
+    // Refreshes the server's layers and moves the given ones into the 3D view list, once the
+    // 3D view has logged that it shows them.
+    private void MoveTo3D(Form1 form, params string[] layers)
+    {
+      int from = fixture.LogLength();
+      Find<Button>(form, "button1").PerformClick();
+      ListBox server = Find<ListBox>(form, "listBox1");
+      foreach (string layer in layers)
+        server.SetSelected(server.Items.IndexOf(layer), true);
+      Find<Button>(form, "moveTo3D").PerformClick();
+      fixture.WaitForLog(from, layers.Length);
+    }
+
     [Fact]
     public void N1_MainWindowOpensWithItsConfigurationRead()
     {
@@ -26,10 +51,118 @@ namespace Tests
     {
       using (Form1 form = NvgClientFixture.OpenMainWindow())
       {
-        NvgClientFixture.Find<Button>(form, "button1").PerformClick();
+        Find<Button>(form, "button1").PerformClick();
 
-        ListBox layers = NvgClientFixture.Find<ListBox>(form, "listBox1");
-        Assert.Equal(new[] { "tactical", "units" }, layers.Items.Cast<string>());
+        Assert.Equal(new[] { "tactical", "units" }, Find<ListBox>(form, "listBox1").Items.Cast<string>());
+      }
+    }
+
+    [Fact]
+    public void N3_LayersMoveIntoThe3DListCheckedAndOneComesOut()
+    {
+      using (Form1 form = NvgClientFixture.OpenMainWindow())
+      {
+        int from = fixture.LogLength();
+        MoveTo3D(form, "tactical", "units");
+
+        CheckedListBox layers3d = Find<CheckedListBox>(form, "layers3d_lb");
+        Assert.Equal(new[] { "tactical", "units" }, layers3d.CheckedItems.Cast<string>());
+        Assert.Equal(new[] { "showlayer\ttactical", "showlayer\tunits" }, fixture.WaitForLog(from, 2));
+
+        layers3d.SelectedIndex = 0;
+        Find<Button>(form, "removeFrom3D").PerformClick();
+        Assert.Equal(new[] { "units" }, layers3d.Items.Cast<string>());
+      }
+    }
+
+    [Fact]
+    public void N4_CheckBoxShowsAndHidesTheLayer()
+    {
+      using (Form1 form = NvgClientFixture.OpenMainWindow())
+      {
+        MoveTo3D(form, "units");
+        CheckedListBox layers3d = Find<CheckedListBox>(form, "layers3d_lb");
+        int from = fixture.LogLength();
+
+        layers3d.SetItemChecked(0, false);
+        layers3d.SetItemChecked(0, true);
+
+        Assert.Equal(new[] { "hidelayer\tunits", "showlayer\tunits" }, fixture.WaitForLog(from, 2));
+      }
+    }
+
+    [Fact]
+    public void N5_SendTo3DSendsEveryItemOfTheLayerInOrder()
+    {
+      using (Form1 form = NvgClientFixture.OpenMainWindow())
+      {
+        MoveTo3D(form, "tactical");
+        int from = fixture.LogLength();
+
+        Find<Button>(form, "sendTo3D").PerformClick();
+
+        Assert.Equal(new[]
+        {
+          "deletelayers",
+          "newlayer\ttactical\t50\t50",
+          "arrowType\tapp6a:G*GPOLAGM---****X\tMain attack\t500\t14.41,50.08\t14.52,50.12",
+          "multipointType2points\tapp6a:G*TPF-----****X\tFix\t14.36,50.05\t14.30,50.02",
+          "arrowType\tapp6a:G*GPOLAGS---****X\tSupporting attack\t0\t14.37,50.03\t14.31,50.01",
+          "multipointType1\tapp6a:G*TPB-----****X\tBlock\t14.40,50.00\t14.42,50.02\t14.44,50.00",
+          "multipointType2\tapp6a:G*TPC-----****X\tCanalize\t14.45,50.00\t14.47,50.02\t14.49,50.00",
+          "multipointType3\tapp6a:G*TPY-----****X\tBypass\t14.50,50.00\t14.52,50.02\t14.54,50.00",
+          "multipointType3\tapp6a:G*TPX-----****X\tClear\t14.59,50.00\t14.57,50.02\t14.55,50.00",
+          "multipointType1\tapp6a:G*TPP-----****X\tPenetrate\t14.62,50.02\t14.64,50.00\t14.60,50.00",
+          "multipointType1\tapp6a:G*TPF-----****X\tFix 3\t14.69,50.00\t14.65,50.00\t14.67,50.02",
+          "multipointType4points\tapp6a:G*GPSAO-----****X\tArea\t14.20,50.20\t14.30,50.20\t14.30,50.25\t14.20,50.25",
+          "polylineType\tapp6a:G*GPGLB---****X\tBoundary\tT=1 BN\t3\t14.10,50.10\t14.20,50.12\t14.30,50.11",
+          "polygonType\tapp6a:default\tObjective\t-\t4\t14.60,50.30\t14.65,50.30\t14.63,50.34\t14.60,50.30",
+          "pointType\tapp6a:G*GPGPRI--****X\tPoint of interest\t14.455\t50.075",
+          "end\ttactical",
+        }, fixture.WaitForLog(from, 16));
+
+        ListBox items = Find<ListBox>(form, "listBoxNvgItems");
+        Assert.Equal(13, items.Items.Count);
+        Assert.Equal("tactical\\Main attack", items.Items[0]);
+        Assert.Equal("tactical\\Boundary T=1 BN;W=061200Z", items.Items[10]);
+      }
+    }
+
+    [Fact]
+    public void N7_HighlightDimsTheOtherLayersAndCancelRestoresThem()
+    {
+      using (Form1 form = NvgClientFixture.OpenMainWindow())
+      {
+        MoveTo3D(form, "tactical", "units");
+        Find<CheckedListBox>(form, "layers3d_lb").SelectedIndex = 1;
+        int from = fixture.LogLength();
+
+        Find<Button>(form, "highliteselected").PerformClick();
+        Find<Button>(form, "cancelhighlite").PerformClick();
+
+        Assert.Equal(new[]
+        {
+          "setlayeralpha\ttactical\t20",
+          "setlayeralpha\tunits\t255",
+          "setlayeralpha\ttactical\t255",
+          "setlayeralpha\tunits\t255",
+        }, fixture.WaitForLog(from, 4));
+      }
+    }
+
+    [Fact]
+    public void N8_MoveToItemPositionSendsTheChosenItemsPosition()
+    {
+      using (Form1 form = NvgClientFixture.OpenMainWindow())
+      {
+        MoveTo3D(form, "tactical");
+        Find<Button>(form, "sendTo3D").PerformClick();
+        Find<ListBox>(form, "listBoxNvgItems").SelectedIndex = 12;
+        int from = fixture.LogLength();
+
+        Find<Button>(form, "set3Dposition").PerformClick();
+
+        Assert.Equal(new[] { "movetoposition\t14.455\t50.075" }, fixture.WaitForLog(from, 1));
       }
     }
   }

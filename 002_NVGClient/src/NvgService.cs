@@ -1,8 +1,10 @@
 // The NVG service: its contract, its WCF client, and the NATO Vector Graphics (NVG) types that it
 // carries, serialised with the XmlSerializer. The types stand in the global namespace, as Form1
 // tells the items apart by their bare type names.
+using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Threading;
 using System.Xml.Serialization;
 
 /// <summary>
@@ -32,12 +34,30 @@ public class NvgServiceClient : ClientBase<INvgService>, INvgService
 
     public NvgCapabilitiesType GetCapabilities()
     {
-        return Channel.GetCapabilities();
+        return Call(() => Channel.GetCapabilities());
     }
 
     public nvgType GetNvg(NvgFilterType filter)
     {
-        return Channel.GetNvg(filter);
+        return Call(() => Channel.GetNvg(filter));
+    }
+
+    /// <summary>
+    /// Makes a call with no synchronization context: Mono's HTTP channel may hand its reply to the
+    /// window's context, which waits for the call, and the call then runs into its timeout.
+    /// </summary>
+    private static T Call<T>(Func<T> call)
+    {
+        SynchronizationContext context = SynchronizationContext.Current;
+        SynchronizationContext.SetSynchronizationContext(null);
+        try
+        {
+            return call();
+        }
+        finally
+        {
+            SynchronizationContext.SetSynchronizationContext(context);
+        }
     }
 }
 

@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 
 namespace Stubs
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, UseSynchronizationContext = false)]
     public class NvgServer : INvgService
     {
         public const string Address = "http://127.0.0.1:8080/NvgService/wsc";
