@@ -11,11 +11,13 @@ namespace Tests
 {
   // The program's working folder is the test's output folder, which holds nvgconfig.cfg,
   // nvgmultitypes.xml and files/ as the program's own does; the NVG server stand-in serves the
-  // sample layers there, and the 3D view stand-in logs what it receives.
+  // sample layers there, the 3D view stand-in logs what it receives, and the SQL Server stand-in
+  // serves the sample LTDB tables on the port that nvgconfig.cfg names.
   public sealed class NvgClientFixture : IDisposable
   {
     public readonly ServiceHost NvgServer;
     public readonly Stubs.View3D View3D;
+    public readonly Stubs.SqlServer SqlServer;
     public readonly string Log = Path.GetFullPath("view3d-test.log");
     public readonly string ReceivedBitmaps = Path.GetFullPath("view3d-test-bitmaps");
 
@@ -26,12 +28,14 @@ namespace Tests
       File.Delete(Log);
       NvgServer = Stubs.NvgServer.Start("layers");
       View3D = Stubs.View3D.Start(Log, ReceivedBitmaps);
+      SqlServer = Stubs.SqlServer.Start("LTDB", 1433);
     }
 
     public void Dispose()
     {
       NvgServer.Close();
       View3D.Stop();
+      SqlServer.Stop();
     }
 
     public int LogLength()

@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using NVGClient;
@@ -126,6 +128,45 @@ namespace Tests
         Assert.Equal("tactical\\Main attack", items.Items[0]);
         Assert.Equal("tactical\\Boundary T=1 BN;W=061200Z", items.Items[10]);
       }
+    }
+
+    [Fact]
+    public void N6_UnitsGoWithTheirSymbolEchelonAndTacticalValues()
+    {
+      using (Form1 form = NvgClientFixture.OpenMainWindow())
+      {
+        MoveTo3D(form, "units");
+        int from = fixture.LogLength();
+
+        Find<Button>(form, "sendTo3D").PerformClick();
+
+        string[] log = fixture.WaitForLog(from, 8);
+        string friend = Path.Combine(fixture.ReceivedBitmaps, "SFGPUCI----E---.bmp");
+        string hostile = Path.Combine(fixture.ReceivedBitmaps, "SHGPUCA----F---.bmp");
+        Assert.Equal(new[]
+        {
+          "deletelayers",
+          "newlayer\tunits\t50\t50",
+          "unitType\tapp6a:SFGPUCI----E---\t1/11 company\t1000\t500\t8\t7\t6\t9\t14.421\t50.087\tbitmaps/SFGPUCI----E---.bmp\t" + friend,
+          "unitType\tapp6a:SHGPUCA----F---\tEnemy tank battalion\t3000\t1000\t3\t4\t5\t2\t14.602\t50.153\tbitmaps/SHGPUCA----F---.bmp\t" + hostile,
+          "unitType\tapp6a:SFGPUCR----D---\tRecce platoon\t400\t200\t5\t5\t1\t5\t14.38\t50.04\tbitmaps/SFGPUCR----D---.bmp\t" + Path.Combine(fixture.ReceivedBitmaps, "SFGPUCR----D---.bmp"),
+          "pointType\tapp6a:SFGPIR---------\tQuarry\t14.5\t50.2",
+          "pointType\tapp6a:SFGPEVAT-------\tTank\t14.51\t50.21",
+          "end\tunits",
+        }, log);
+
+        // The bitmap that arrived is the one drawn into bitmaps/, and shows the symbol in the
+        // colour of its affiliation.
+        Assert.Equal(File.ReadAllBytes("bitmaps/SFGPUCI----E---.bmp"), File.ReadAllBytes(friend));
+        Assert.Contains(Color.FromArgb(0x80, 0xE0, 0xFF).ToArgb(), Colours(friend));
+        Assert.Contains(Color.FromArgb(0xFF, 0x80, 0x80).ToArgb(), Colours(hostile));
+      }
+    }
+
+    private static int[] Colours(string file)
+    {
+      using (Bitmap bitmap = new Bitmap(file))
+        return Enumerable.Range(0, bitmap.Width * bitmap.Height).Select(i => bitmap.GetPixel(i % bitmap.Width, i / bitmap.Width).ToArgb()).Distinct().ToArray();
     }
 
     [Fact]
