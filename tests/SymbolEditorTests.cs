@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -27,8 +29,18 @@ namespace Tests
       return null;
     }
 
+    // Presses and releases the left button on the tree at the point, as the mouse does.
+    private static void Click(TreeView tree, Point point)
+    {
+      foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+        typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)
+          .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+    }
+
+    // With the tree collapsed, a click on each [+] above the chosen code only opens that branch;
+    // a click on the code's text chooses it.
     [Theory]
-    [InlineData("SFGPUCI--------", "GUCI", "GUCA")]
+    [InlineData("SFGPUCI--------", "GUCI", "GUSM")]
     [InlineData("SFGPEWM--------", "GEWM", "GEVAT")]
     [InlineData("SFGPIR---------", "GIR", "GIX")]
     [InlineData("SFAPMF---------", "AMF", "AMH")]
@@ -38,12 +50,29 @@ namespace Tests
       Symbol symbol = Symbol.FromApp6SymbolId(id);
       EditorContext editor = new EditorContext(symbol, "Code", (control, context) =>
       {
-        TreeView tree = (TreeView)control;
+        SymbolCodesTree tree = (SymbolCodesTree)control;
         Assert.Equal(code, tree.SelectedNode.Tag);
         Assert.Equal(symbol.Code.Substring(0, 1), ((string)tree.Nodes[0].Tag).Substring(0, 1));
-        TreeNode node = Node(tree.Nodes, chosen);
-        typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
-          .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
+        using (Form form = new Form { ClientSize = new Size(300, 250) })
+        {
+          form.Controls.Add(tree);
+          form.Show();
+          tree.CollapseAll();
+          TreeNode node = Node(tree.Nodes, chosen);
+          List<TreeNode> branches = new List<TreeNode>();
+          for (TreeNode branch = node.Parent; branch != null; branch = branch.Parent)
+            branches.Insert(0, branch);
+          foreach (TreeNode branch in branches)
+          {
+            Point expander = new Point(branch.Bounds.Left - tree.Indent / 2, branch.Bounds.Top + branch.Bounds.Height / 2);
+            Assert.Equal(TreeViewHitTestLocations.PlusMinus, tree.HitTest(expander).Location);
+            Click(tree, expander);
+            Assert.True(branch.IsExpanded);
+          }
+          Assert.False(context.Closed);
+          Assert.Equal(code, tree.Code);
+          Click(tree, new Point(node.Bounds.Left + 4, node.Bounds.Top + node.Bounds.Height / 2));
+        }
       });
 
       Assert.Equal(chosen, editor.Edit(symbol.Code));
@@ -57,8 +86,9 @@ namespace Tests
       Assert.Equal("GU", new EditorContext(unit, "Code", (control, context) => { }).Edit(unit.Code));
     }
 
-    // Opens the settings dialog on the unit, chooses the affiliation and closes it with the button.
-    private static object Settings(Unit unit, string affiliation, string button)
+    // Opens the settings dialog on the unit, chooses a code in each named list and closes the
+    // dialog with the button.
+    private static object Settings(Unit unit, string button, params string[] listsAndCodes)
     {
       Timer timer = new Timer { Interval = 50 };
       timer.Tick += delegate
@@ -67,9 +97,11 @@ namespace Tests
         if (form == null)
           return;
         timer.Stop();
-        ComboBox list = (ComboBox)form.Controls.Find("Affiliation", true)[0];
-        list.SelectedItem = list.Items.Cast<SymbolBindingDataObject>().First(item => item.Code == affiliation);
-        Assert.Equal(affiliation, form.Configurator.ConfigSymbol.Affiliation);
+        for (int i = 0; i < listsAndCodes.Length; i += 2)
+        {
+          ComboBox list = (ComboBox)form.Controls.Find(listsAndCodes[i], true)[0];
+          list.SelectedItem = list.Items.Cast<SymbolBindingDataObject>().First(item => item.Code == listsAndCodes[i + 1]);
+        }
         ((Button)form.Controls.Find(button, true)[0]).PerformClick();
       };
       timer.Start();
@@ -79,15 +111,18 @@ namespace Tests
     [Fact]
     public void L5_SettingsDialogAppliesOnOkAndLeavesTheSymbolOnCancel()
     {
-      Unit unit = (Unit)Symbol.FromApp6SymbolId("SFGPUCI----E---");
+      Unit unit = (Unit)Symbol.FromApp6SymbolId("SFGPUCI---DA---");
 
-      Assert.Same(unit, Settings(unit, "HO", "cancel"));
-      Assert.Equal("FR", unit.Affiliation);
+      Assert.Same(unit, Settings(unit, "cancel", "Affiliation", "HO", "HQ", "NO"));
+      Assert.Equal(new[] { "FR", "YES" }, new[] { unit.Affiliation, unit.Hq });
 
-      Assert.Same(unit, Settings(unit, "HO", "ok"));
-      Assert.Equal("HO", unit.Affiliation);
-      Assert.Equal("COY", unit.UnitSize);
+      Assert.Same(unit, Settings(unit, "ok", "Affiliation", "HO"));
+      Assert.Equal(new[] { "HO", "YES", "YES", "TSKEL" }, new[] { unit.Affiliation, unit.Hq, unit.Dummy, unit.UnitSize });
       Assert.Equal(1f, unit.SizeModificator);
+
+      // Fields turned off in the dialog are off in the symbol after OK.
+      Settings(unit, "ok", "HQ", "NO", "Dummy", "NO", "Size", "NOS");
+      Assert.Equal(new[] { "NO", "NO", "NOS" }, new[] { unit.Hq, unit.Dummy, unit.UnitSize });
     }
 
     [Fact]

@@ -40,7 +40,8 @@ namespace Tests
       Assert.Equal("GUCA", copy.Code);
       Assert.Equal("HO", copy.Affiliation);
       Assert.Equal("2/41", copy.Designation);
-      Assert.Equal("41 BDE", copy.HigherFormation);
+      // A field that the source does not hold is not kept on the copy.
+      Assert.Equal("", copy.HigherFormation);
     }
 
     [Fact]

@@ -145,7 +145,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
                 }
 
                 // Setting null or an empty string removes the key, so empty fields are never
-                // stored and CopyParams can clear a field with an empty value.
+                // stored.
                 if (value == null || value == string.Empty)
                 {
                     textFields.Remove(textFieldName);
@@ -1292,12 +1292,14 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
             // derived from it.
             toSymbol.sizeModificator = fromSymbol.sizeModificator;
 
+            // The target's fields are replaced, so a field turned off in the source is off in the
+            // target too.
+            if (toSymbol.textFields != null)
+                toSymbol.textFields.Clear();
             if (fromSymbol.textFields != null)
             {
                 foreach (string key in fromSymbol.textFields.Keys)
                 {
-                    // Keys already on the target but absent from the source are kept, so the
-                    // result is a merge and not a replacement.
                     toSymbol[key] = fromSymbol[key];
                 }
             }

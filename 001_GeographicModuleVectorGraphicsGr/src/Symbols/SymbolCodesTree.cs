@@ -45,7 +45,12 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
       if (typeNode != null)
         AddItems(typeNode, this.Nodes);
 
-      this.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { Choose(e.Node); };
+      // Only a click on a node's text chooses it; a click on its [+] or [-] only expands or collapses it.
+      this.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e)
+      {
+        if (e.Node.Bounds.Contains(e.Location))
+          Choose(e.Node);
+      };
       this.KeyDown += delegate(object sender, KeyEventArgs e)
       {
         if (e.KeyCode == Keys.Enter && this.SelectedNode != null)
