@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Xml;
 using GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols;
 using Xunit;
@@ -42,6 +43,21 @@ namespace Tests
       Assert.Equal("2/41", copy.Designation);
       // A field that the source does not hold is not kept on the copy.
       Assert.Equal("", copy.HigherFormation);
+    }
+
+    [Fact]
+    public void XmlRestoresTheFieldsAndTheUnitIdThatTheTextStreamKeeps()
+    {
+      XmlDocument xml = new XmlDocument();
+      xml.LoadXml("<s><military aff='FR' status='REAL' /><symbol code='GUCI' /><field id='B' value='COY' /><field id='T' value='1/11' /><unit id='U7' /></s>");
+      Unit unit = new Unit();
+      typeof(Symbol).GetMethod("ApplyXml", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(unit, new object[] { xml.DocumentElement });
+      Assert.Equal(new[] { "COY", "1/11", "U7" }, new[] { unit.UnitSize, unit.Designation, unit.UnitId });
+
+      Unit restored = Unit.FromTextStream(unit.GetTextStream());
+      Assert.Equal("U7", restored.UnitId);
+      restored.Designation = "2/11";
+      Assert.Equal("", restored.UnitId);
     }
 
     [Fact]

@@ -86,7 +86,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         int code = GetAttributeNumericValue(mootwNode, "code");
 
         // get Color associated with affiliation
-        XmlNode affNode = mootwNode.SelectSingleNode("//controls[@id='Affiliation']/control[@id='" + this.Affiliation + "']");
+        XmlNode affNode = mootwNode.SelectSingleNode("controls[@id='Affiliation']/control[@id='" + this.Affiliation + "']");
 
         Color affColor = GetAttributeColorValue(affNode, "color");
         Color fillColor = GetAttributeColorValue(affNode, "fill_color");
@@ -97,7 +97,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         string isFilledAffil = GetAttributeTextValue(affNode, "field_E");
 
         // get status associated numbers
-        XmlNode statusNode = mootwNode.SelectSingleNode("//controls[@id='Status']/control[@id='" + this.Status + "']");
+        XmlNode statusNode = mootwNode.SelectSingleNode("controls[@id='Status']/control[@id='" + this.Status + "']");
         int offset_Porosly = GetAttributeNumericValue(statusNode, "frame_code");
 
         XmlNode itemNode = mootwNode.SelectSingleNode("//item[@id='" + Code + "']");

@@ -178,8 +178,8 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
             {
                 foreach (string key in textFields.Keys)
                 {
-                    // The indexer never stores empty values, but this check also covers fields
-                    // added directly, such as by ApplyXml.
+                    // The indexer never stores empty values, so this check only guards against
+                    // fields added to textFields directly.
                     if (textFields[key] != null && textFields[key] != string.Empty)
                     {
                         xmlTextWriter.WriteStartElement("field");
@@ -208,10 +208,8 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
 
             foreach (XmlNode node in xn.SelectNodes("field"))
             {
-                // Add appends instead of replacing, so a duplicate id or an already populated
-                // field ends up holding comma-joined values. textFields must already exist here or
-                // this throws.
-                textFields.Add(node.Attributes["id"].Value, node.Attributes["value"].Value);
+                // The indexer creates textFields when needed and replaces a field's value.
+                this[node.Attributes["id"].Value] = node.Attributes["value"].Value;
             }
 
             // Affiliation, status and code are written to their fields directly, skipping the
@@ -1177,9 +1175,10 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
             }
             // Layers are drawn from back to front: fill, white overlay, frame, icon, then the
             // optional mobility, dummy and size marks, so later glyphs cover earlier ones.
-            graphics.DrawString(this.backgroundSymbol.ToString(), font, new SolidBrush(this.backgroundColor), point, format);
+            using (SolidBrush backgroundBrush = new SolidBrush(this.backgroundColor))
+                graphics.DrawString(this.backgroundSymbol.ToString(), font, backgroundBrush, point, format);
 
-            if (whiteSymbol != '\0') { graphics.DrawString(this.whiteSymbol.ToString(), font, new SolidBrush(Color.White), point, format); }
+            if (whiteSymbol != '\0') { graphics.DrawString(this.whiteSymbol.ToString(), font, Brushes.White, point, format); }
 
             graphics.DrawString(this.frameSymbol.ToString(), font, Brushes.Black, point, format);
 
@@ -1196,6 +1195,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
             // The labels are placed from the top of the symbol; a size of 70 gives a 9.7 px text
             // font, with lines stacked one font height apart starting below that top.
             point.Y -= size / 2;
+            font.Dispose();
             font = new Font("Arial", (float)(size / 7.2), GraphicsUnit.Pixel);
             SolidBrush textBrush = new SolidBrush(this.foreColor);
 
@@ -1224,6 +1224,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
             format.LineAlignment = StringAlignment.Center;
             graphics.DrawString(this.GetSpecialC2Text(), font, textBrush, point.X, point.Y + size / 2, format);
             font.Dispose();
+            textBrush.Dispose();
 
             if (this.emergency)
             {
@@ -1233,9 +1234,12 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
                 // a red mark with a black outline.
                 path.AddString("!", FontFamily.GenericSerif, 1, (float)(size * 0.8), new PointF(point.X, point.Y + size / 2), format);
                 GraphicsPath path2 = (GraphicsPath)path.Clone();
-                path.Widen(new Pen(Color.Black, (float)(size * 0.05f)));
+                using (Pen pen = new Pen(Color.Black, (float)(size * 0.05f)))
+                    path.Widen(pen);
                 graphics.FillPath(Brushes.Black, path);
                 graphics.FillPath(Brushes.Red, path2);
+                path.Dispose();
+                path2.Dispose();
             }
         }
 
@@ -1272,10 +1276,13 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
             // labels do not.
             path.AddString(this.backgroundSymbol.ToString(), font.FontFamily, (int)font.Style, font.Size, point, format);
             result.Union(path);
+            path.Dispose();
 
             path = new GraphicsPath();
             path.AddString(this.frameSymbol.ToString(), font.FontFamily, (int)font.Style, font.Size, point, format);
             result.Union(path);
+            path.Dispose();
+            font.Dispose();
 
             return result;
         }

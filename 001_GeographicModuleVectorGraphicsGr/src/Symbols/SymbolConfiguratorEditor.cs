@@ -75,6 +75,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         // size is put back afterwards.
         currentSymbol.SizeModificator = oldSizeModificator;
       }
+      form.Dispose();
 
       return currentSymbol;
     }

@@ -954,6 +954,9 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
           }
         }
 
+        // The id counts for the key fields read with it, as in ApplyXml.
+        unit.databaseKey = unit.unitKey;
+
         // The fields are written straight to the backing members, so the glyphs are rebuilt only
         // once, after all of them are set.
         unit.InvalidateSymbol();
