@@ -90,6 +90,23 @@ namespace Tests
         layers3d.SetItemChecked(0, true);
 
         Assert.Equal(new[] { "hidelayer\tunits", "showlayer\tunits" }, fixture.WaitForLog(from, 2));
+
+        // With no 3D view listening, the change is refused with a message and the window goes on.
+        form.m_Cfg3DAddr = "127.0.0.2";
+        int messages = 0;
+        Timer timer = new Timer { Interval = 50 };
+        timer.Tick += delegate
+        {
+          foreach (Form open in Application.OpenForms.Cast<Form>().Where(shown => shown.Modal).ToArray())
+          {
+            messages++;
+            open.Close();
+          }
+        };
+        timer.Start();
+        layers3d.SetItemChecked(0, false);
+        timer.Stop();
+        Assert.Equal(1, messages);
       }
     }
 
@@ -127,6 +144,12 @@ namespace Tests
         Assert.Equal(13, items.Items.Count);
         Assert.Equal("tactical\\Main attack", items.Items[0]);
         Assert.Equal("tactical\\Boundary T=1 BN;W=061200Z", items.Items[10]);
+
+        // A second send lists each item once.
+        from = fixture.LogLength();
+        Find<Button>(form, "sendTo3D").PerformClick();
+        fixture.WaitForLog(from, 16);
+        Assert.Equal(13, items.Items.Count);
       }
     }
 
@@ -140,7 +163,7 @@ namespace Tests
 
         Find<Button>(form, "sendTo3D").PerformClick();
 
-        string[] log = fixture.WaitForLog(from, 8);
+        string[] log = fixture.WaitForLog(from, 10);
         string friend = Path.Combine(fixture.ReceivedBitmaps, "SFGPUCI----E---.bmp");
         string hostile = Path.Combine(fixture.ReceivedBitmaps, "SHGPUCA----F---.bmp");
         Assert.Equal(new[]
@@ -150,6 +173,8 @@ namespace Tests
           "unitType\tapp6a:SFGPUCI----E---\t1/11 company\t1000\t500\t8\t7\t6\t9\t14.421\t50.087\tbitmaps/SFGPUCI----E---.bmp\t" + friend,
           "unitType\tapp6a:SHGPUCA----F---\tEnemy tank battalion\t3000\t1000\t3\t4\t5\t2\t14.602\t50.153\tbitmaps/SHGPUCA----F---.bmp\t" + hostile,
           "unitType\tapp6a:SFGPUCR----D---\tRecce platoon\t400\t200\t5\t5\t1\t5\t14.38\t50.04\tbitmaps/SFGPUCR----D---.bmp\t" + Path.Combine(fixture.ReceivedBitmaps, "SFGPUCR----D---.bmp"),
+          "unitType\tapp6a:SFGPUCE----D---\tEngineer platoon\t400\t200\t5\t5\t5\t5\t14.39\t50.05\tbitmaps/SFGPUCE----D---.bmp\t" + Path.Combine(fixture.ReceivedBitmaps, "SFGPUCE----D---.bmp"),
+          "pointType\tapp6a:SFGPUCI----D---\t\t14.395\t50.055",
           "pointType\tapp6a:SFGPIR---------\tQuarry\t14.5\t50.2",
           "pointType\tapp6a:SFGPEVAT-------\tTank\t14.51\t50.21",
           "end\tunits",

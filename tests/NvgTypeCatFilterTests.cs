@@ -18,6 +18,9 @@ namespace Tests
       Assert.Equal(4, filter.GetCathegory("app6a:G*TPBX----****X"));
       Assert.Equal(2, filter.GetCathegory("app6a:G*TPC-----****X"));
       Assert.Equal(4, filter.GetCathegory("app6a:G*GPOLAGM---****X"));
+
+      // With no settings read, every symbol gets category 0.
+      Assert.Equal(0, new NVGTypeCatFilter().GetCathegory("app6a:G*TPB-----****X"));
     }
   }
 }

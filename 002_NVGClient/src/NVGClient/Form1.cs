@@ -52,7 +52,7 @@ namespace NVGClient {
     private void ReadConfigurationFile() {
 
        //Read Configuration file
-       StreamReader myFile = new System.IO.StreamReader("nvgconfig.cfg");         
+       StreamReader myFile = File.Exists("nvgconfig.cfg") ? new System.IO.StreamReader("nvgconfig.cfg") : null;         
        if(myFile == null ) {
           MessageBox.Show("Can not read nvgconfig.cfg.","Error",MessageBoxButtons.OK);
           return;
@@ -129,8 +129,10 @@ namespace NVGClient {
 
     
      System.Net.Sockets.Socket sending_socket = ConnectTo3D();
+     if(!sending_socket.Connected) { CloseConnection(sending_socket); m_ProgressDlg.Close(); return; }
      SendString(sending_socket,"deletelayers");
      CloseConnection(sending_socket);
+     m_NvgDataItems.Clear();
      
 
     m_ProgressDlg.SetProgressLayersBarMax(layers3d_lb.Items.Count - 1);
@@ -308,7 +310,7 @@ namespace NVGClient {
 
      //Split modifiers
      string modifiers = ((pointType)obj).modifiers;
-     string[] mSplit = modifiers.Split( ';' );
+     string[] mSplit = modifiers.Split( new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries );
 
      string B = "";
      string T = "";
@@ -544,7 +546,7 @@ namespace NVGClient {
      Socket connectSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
      IPAddress ip = IPAddress.Parse(m_Cfg3DAddr);
      ep = new IPEndPoint(ip, 6666);
-     connectSocket.Connect(ep);
+     try { connectSocket.Connect(ep); } catch(SocketException) { }
      if(!connectSocket.Connected) {
         MessageBox.Show("Can not connect to the 3D view");
         return connectSocket;
@@ -569,7 +571,7 @@ namespace NVGClient {
    private void SendString(Socket sok,string data) {
       Encoding ascii = Encoding.GetEncoding("windows-1250");
       byte[] EndStr = new byte[1];
-      byte[] byteData = ascii.GetBytes(data);
+      byte[] byteData = ascii.GetBytes(data ?? "");
       sok.Send(byteData);
       sok.Send(EndStr);
     }
@@ -648,8 +650,8 @@ namespace NVGClient {
             SendString(sok,"setlayeralpha");
             SendString(sok,layers3d_lb.Items[lb].ToString()); //layer name
             SendString(sok,"255");
-            CloseConnection(sok);
         }
+        CloseConnection(sok);
     }
   }
   //----------------------------------
@@ -665,6 +667,7 @@ namespace NVGClient {
      bg.Clear(Color.White);
      
      symbol.DrawOnPoint(new PointF(30,20),bg);
+     bg.Dispose();
 
 
      code = code.Replace('*','-');
@@ -676,6 +679,7 @@ namespace NVGClient {
         throw new ArgumentException("Invalid symbol code: " + code, "code");
      }
      map.Save(path,ImageFormat.Bmp);
+     map.Dispose();
      return path;
        
   }

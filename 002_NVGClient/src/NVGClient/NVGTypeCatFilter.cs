@@ -33,8 +33,8 @@ namespace NVGClient
                 if (app6a.Contains(item.name))
                     return item.cathegory;
             
-            //cannot find app6a type - default value is the first item
-            return m_Data[0].cathegory;
+            //cannot find app6a type - default value is the first item, or 0 when no settings were read
+            return m_Data.Count > 0 ? m_Data[0].cathegory : 0;
         } // end GetCathegory
 
 
@@ -74,13 +74,14 @@ namespace NVGClient
 
                     } // end switch
                 } // end while
-
-                // Close runs only on success; after a failure the reader is left open.
-                reader.Close();
             } //end try
             catch
             {
                 MessageBox.Show("Nemohu otevrit soubor s typy multipoint prvku.", "Chyba", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            finally
+            {
+                reader.Close();
             }
         } // end of LoadSettings
     } // end of class NVGTypeCatFilter
