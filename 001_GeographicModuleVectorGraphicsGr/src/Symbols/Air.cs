@@ -68,7 +68,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         XmlNode airNode = Doc.DocumentElement.SelectSingleNode("//type[@id='Air']");
         int offset = GetAttributeNumericValue(airNode, "offset");
         int maxOffset = GetAttributeNumericValue(airNode, "max_offset");
-        int backgroungCode = GetAttributeNumericValue(airNode, "background_code");
+        int backgroundCode = GetAttributeNumericValue(airNode, "background_code");
 
         // get Color associated with affiliation
         XmlNode affNode = airNode.SelectSingleNode("controls[@id='Affiliation']/control[@id='" + this.Affiliation + "']");
@@ -90,7 +90,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
 
         XmlNode itemNode = airNode.SelectSingleNode("//item[@id='" + Code + "']");
 
-        int code_JediItem = GetAttributeNumericValue(itemNode, "code");
+        int code_Item = GetAttributeNumericValue(itemNode, "code");
         int wCode = GetAttributeNumericValue(itemNode, "wcode");
 
         backgroundSymbol = (char)(offset + offset_Affil + frameCode);
@@ -105,7 +105,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
           foreSymbol = (char)(offset + offset_Affil + codeAffil);
         else
         {
-          foreSymbol = (char)(offset + offset_Affil + code_JediItem);
+          foreSymbol = (char)(offset + offset_Affil + code_Item);
           if (wCode != 0)
             whiteSymbol = (char)(offset + offset_Affil + wCode);
         }

@@ -108,7 +108,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         int code_Mobility = GetAttributeNumericValue(mobilityNode, "code");
 
         XmlNode itemNode = equipmentNode.SelectSingleNode("//item[@id='" + Code + "']");
-        int code_JediItem = GetAttributeNumericValue(itemNode, "code");
+        int code_Item = GetAttributeNumericValue(itemNode, "code");
         int wCode = GetAttributeNumericValue(itemNode, "wcode");
 
         backgroundSymbol = (char)(offset + offset_Affil + frameCode);
@@ -121,7 +121,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
           foreSymbol = (char)(offset + offset_Affil + codeAffil);
         else
         {
-          foreSymbol = (char)(offset + offset_Affil + code_JediItem);
+          foreSymbol = (char)(offset + offset_Affil + code_Item);
           if (wCode != 0)
             whiteSymbol = (char)(offset + offset_Affil + wCode);
         }

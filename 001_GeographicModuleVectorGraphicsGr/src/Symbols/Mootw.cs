@@ -82,7 +82,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         XmlNode mootwNode = Doc.DocumentElement.SelectSingleNode("//type[@id='MOOTW']");
         int offset = GetAttributeNumericValue(mootwNode, "offset");
         int maxOffset = GetAttributeNumericValue(mootwNode, "max_offset");
-        int backgroungCode = GetAttributeNumericValue(mootwNode, "background_code");
+        int backgroundCode = GetAttributeNumericValue(mootwNode, "background_code");
         int code = GetAttributeNumericValue(mootwNode, "code");
 
         // get Color associated with affiliation
@@ -94,21 +94,21 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         int frameCode = GetAttributeNumericValue(affNode, "frame_code");
         this["E"] = GetAttributeTextValue(affNode, "field_E");
         int codeAffil = GetAttributeNumericValue(affNode, "code");
-        string isFilledAffil = GetAttributeTextValue(affNode, "field_E");
+        string fieldEAffil = GetAttributeTextValue(affNode, "field_E");
 
         // get status associated numbers
         XmlNode statusNode = mootwNode.SelectSingleNode("controls[@id='Status']/control[@id='" + this.Status + "']");
-        int offset_Porosly = GetAttributeNumericValue(statusNode, "frame_code");
+        int offset_TemporalStatus = GetAttributeNumericValue(statusNode, "frame_code");
 
         XmlNode itemNode = mootwNode.SelectSingleNode("//item[@id='" + Code + "']");
-        int code_JediItem = GetAttributeNumericValue(itemNode, "code");
+        int code_Item = GetAttributeNumericValue(itemNode, "code");
         int wCode = GetAttributeNumericValue(itemNode, "wcode");
 
         // The glyph positions use the same sums as the unit symbol, without the HQ, dummy or size
         // parts.
         backgroundSymbol = (char)(offset + offset_Affil + frameCode);
         backgroundColor = affColor;
-        frameSymbol = (char)(offset + offset_Affil + frameCode + offset_Porosly);
+        frameSymbol = (char)(offset + offset_Affil + frameCode + offset_TemporalStatus);
 
         foreColor = Color.Black;
 
@@ -116,7 +116,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
           foreSymbol = (char)(offset + offset_Affil + codeAffil);
         else
         {
-          foreSymbol = (char)(offset + offset_Affil + code_JediItem);
+          foreSymbol = (char)(offset + offset_Affil + code_Item);
           if (wCode != 0)
             whiteSymbol = (char)(offset + offset_Affil + wCode);
         }

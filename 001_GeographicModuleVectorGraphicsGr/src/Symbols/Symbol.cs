@@ -199,10 +199,10 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         {
             // Expects the layout WriteXml produces; a missing "military" or "symbol" element or
             // attribute throws NullReferenceException.
-            XmlNode milty = xn.SelectSingleNode("military");
+            XmlNode militaryNode = xn.SelectSingleNode("military");
 
-            affiliation = milty.Attributes["aff"].Value;
-            status = milty.Attributes["status"].Value;
+            affiliation = militaryNode.Attributes["aff"].Value;
+            status = militaryNode.Attributes["status"].Value;
 
             code = xn.SelectSingleNode("symbol").Attributes["code"].Value;
 

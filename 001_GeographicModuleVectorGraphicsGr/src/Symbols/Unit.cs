@@ -818,7 +818,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         XmlNode unitNode = Doc.DocumentElement.SelectSingleNode("//type[@id='Unit']");
         int offset = GetAttributeNumericValue(unitNode, "offset");
         int maxOffset = GetAttributeNumericValue(unitNode, "max_offset");
-        int backgroungCode = GetAttributeNumericValue(unitNode, "background_code");
+        int backgroundCode = GetAttributeNumericValue(unitNode, "background_code");
 
         // get Color associated with affiliation
         XmlNode affNode = unitNode.SelectSingleNode("controls[@id='Affiliation']/control[@id='" + this.Affiliation + "']");
@@ -832,11 +832,11 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         // the next rebuild.
         this["E"] = GetAttributeTextValue(affNode, "field_E");
         int codeAffil = GetAttributeNumericValue(affNode, "code");
-        string isFilledAffil = GetAttributeTextValue(affNode, "field_E");
+        string fieldEAffil = GetAttributeTextValue(affNode, "field_E");
 
         // get status associated numbers
         XmlNode statusNode = unitNode.SelectSingleNode("controls[@id='Status']/control[@id='" + this.Status + "']");
-        int offset_Porosly = GetAttributeNumericValue(statusNode, "frame_code");
+        int offset_TemporalStatus = GetAttributeNumericValue(statusNode, "frame_code");
 
         // get code for headquarters
         XmlNode hqNode = unitNode.SelectSingleNode("controls[@id='HQ']/control[@id='" + this.Hq + "']");
@@ -846,11 +846,11 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         int code_Dummy = GetAttributeNumericValue(dummyNode, "code");
 
         XmlNode sizeNode = unitNode.SelectSingleNode("controls[@id='Size']/control[@id='" + this.UnitSize + "']");
-        int code_JediActiveSize = GetAttributeNumericValue(sizeNode, "code_B");
+        int code_ActiveSize = GetAttributeNumericValue(sizeNode, "code_B");
         int code_PassiveSize = GetAttributeNumericValue(sizeNode, "code_D");
 
         XmlNode itemNode = unitNode.SelectSingleNode("//item[@id='" + this.Code + "']");
-        int code_JediItem = GetAttributeNumericValue(itemNode, "code");
+        int code_Item = GetAttributeNumericValue(itemNode, "code");
         int wCode = GetAttributeNumericValue(itemNode, "wcode");
 
         // Each glyph is a character index: the type offset plus the affiliation offset plus a
@@ -860,7 +860,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         backgroundColor = affColor;
 
         // The frame also adds the status and HQ frame codes to the background position.
-        frameSymbol = (char)(offset + offset_Affil + frameCode + offset_Porosly + frameCodeHQ);
+        frameSymbol = (char)(offset + offset_Affil + frameCode + offset_TemporalStatus + frameCodeHQ);
 
         foreColor = Color.Black;
 
@@ -870,7 +870,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
           foreSymbol = (char)(offset + offset_Affil + codeAffil);
         else
         {
-          foreSymbol = (char)(offset + offset_Affil + code_JediItem);
+          foreSymbol = (char)(offset + offset_Affil + code_Item);
           if (wCode != 0)
             whiteSymbol = (char)(offset + offset_Affil + wCode);
         }
@@ -879,8 +879,8 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
         // when a code is zero.
         if (code_Dummy != 0)
           dummySymbol = (char)(offset + offset_Affil + frameCode + code_Dummy);
-        if (code_JediActiveSize != 0)
-          sizeSymbol = (char)(offset + offset_Affil + code_JediActiveSize);
+        if (code_ActiveSize != 0)
+          sizeSymbol = (char)(offset + offset_Affil + code_ActiveSize);
         if (code_PassiveSize != 0)
           sizeSymbol2 = (char)(offset + offset_Affil + frameCode + code_PassiveSize);
       }
