@@ -61,15 +61,14 @@ class Cotis
     /// <returns></returns>
     public static int getUnithDepth(String modB)
     {
-        // The section depth uses the width constant; both are 100, so the result is the same.
         if (modB.Contains("SECT"))
-            return SQUAD_WIDTH;
+            return SQUAD_DEPTH;
         else if (modB.Contains("PLT"))
             return PLATOON_DEPTH;
         else if (modB.Contains("COY"))
             return COMPANY_DEPTH;
         else if (modB.Contains("BN"))
-            return 1000;
+            return BATALION_DEPTH;
         else if (modB.Contains("BDE"))
             return BRIGADE_DEPTH;
         // Zero means the modifier matched no known echelon.

@@ -150,7 +150,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
 			}
 			catch 
 			{
-                this.frameSymbol = '\uFFFF';
+                this.frameSymbol = Char.MaxValue;
 			}
 		}
 	}
