@@ -17,7 +17,7 @@ namespace Tests
     public void EchelonWidthAndDepth(string echelon, int width, int depth)
     {
       Assert.Equal(width, Cotis.getUnitWidth(echelon));
-      Assert.Equal(depth, Cotis.getUnithDepth(echelon));
+      Assert.Equal(depth, Cotis.getUnitDepth(echelon));
     }
 
     [Theory]

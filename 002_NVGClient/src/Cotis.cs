@@ -59,7 +59,7 @@ class Cotis
     /// </summary>
     /// <param name="modB"></param>
     /// <returns></returns>
-    public static int getUnithDepth(String modB)
+    public static int getUnitDepth(String modB)
     {
         if (modB.Contains("SECT"))
             return SQUAD_DEPTH;
@@ -73,7 +73,7 @@ class Cotis
             return BRIGADE_DEPTH;
         // Zero means the modifier matched no known echelon.
         return 0;
-    }//end getUnithDepth
+    }//end getUnitDepth
 
 	/// <summary>
     /// returns tactical value of unit

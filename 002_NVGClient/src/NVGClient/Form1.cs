@@ -333,7 +333,7 @@ namespace NVGClient {
      this.SendString(sending_socket, ((pointType)obj).symbol);
      this.SendString(sending_socket, ((pointType)obj).label);
      this.SendString(sending_socket, Cotis.getUnitWidth(B).ToString());
-     this.SendString(sending_socket, Cotis.getUnithDepth(B).ToString());
+     this.SendString(sending_socket, Cotis.getUnitDepth(B).ToString());
      this.SendString(sending_socket, Cotis.getTacticalValue(T,"ammunition"));
      this.SendString(sending_socket, Cotis.getTacticalValue(T,"equipment"));
      this.SendString(sending_socket, Cotis.getTacticalValue(T,"fuel"));
