@@ -1234,7 +1234,7 @@ namespace GeographicModule.VectorGraphics.GraphicsObjects.Military.Symbols
                 // a red mark with a black outline.
                 path.AddString("!", FontFamily.GenericSerif, 1, (float)(size * 0.8), new PointF(point.X, point.Y + size / 2), format);
                 GraphicsPath path2 = (GraphicsPath)path.Clone();
-                using (Pen pen = new Pen(Color.Black, (float)(size * 0.05f)))
+                using (Pen pen = new Pen(Color.Black, size * 0.05f))
                     path.Widen(pen);
                 graphics.FillPath(Brushes.Black, path);
                 graphics.FillPath(Brushes.Red, path2);

@@ -69,7 +69,7 @@ namespace NVGClient {
    //communication functions
    private void LoadNVGService(object sender, System.EventArgs e) {
      //setup binding
-     System.ServiceModel.WSHttpBinding binding = new System.ServiceModel.WSHttpBinding() { CloseTimeout = System.TimeSpan.Parse("00:01:00"), OpenTimeout = System.TimeSpan.Parse("00:01:00"), ReceiveTimeout = System.TimeSpan.Parse("00:10:00"), SendTimeout = System.TimeSpan.Parse("00:01:00"), Name = "WSHttpBinding_INvgService", BypassProxyOnLocal = false, TransactionFlow = false, HostNameComparisonMode = System.ServiceModel.HostNameComparisonMode.StrongWildcard, MaxBufferPoolSize = ((long)(524288)), MaxReceivedMessageSize = ((long)(2147483647)), MessageEncoding = System.ServiceModel.WSMessageEncoding.Text, TextEncoding = System.Text.Encoding.UTF8, UseDefaultWebProxy = true, AllowCookies = false, ReaderQuotas = new System.Xml.XmlDictionaryReaderQuotas() { MaxDepth = 32, MaxStringContentLength = 8192, MaxArrayLength = 16384, MaxBytesPerRead = 16384, MaxNameTableCharCount = 16384 } };
+     System.ServiceModel.WSHttpBinding binding = new System.ServiceModel.WSHttpBinding() { CloseTimeout = System.TimeSpan.Parse("00:01:00"), OpenTimeout = System.TimeSpan.Parse("00:01:00"), ReceiveTimeout = System.TimeSpan.Parse("00:10:00"), SendTimeout = System.TimeSpan.Parse("00:01:00"), Name = "WSHttpBinding_INvgService", BypassProxyOnLocal = false, TransactionFlow = false, HostNameComparisonMode = System.ServiceModel.HostNameComparisonMode.StrongWildcard, MaxBufferPoolSize = 524288, MaxReceivedMessageSize = 2147483647, MessageEncoding = System.ServiceModel.WSMessageEncoding.Text, TextEncoding = System.Text.Encoding.UTF8, UseDefaultWebProxy = true, AllowCookies = false, ReaderQuotas = new System.Xml.XmlDictionaryReaderQuotas() { MaxDepth = 32, MaxStringContentLength = 8192, MaxArrayLength = 16384, MaxBytesPerRead = 16384, MaxNameTableCharCount = 16384 } };
      binding.Security.Mode = System.ServiceModel.SecurityMode.None;
      binding.Security.Message.ClientCredentialType = System.ServiceModel.MessageCredentialType.None;
      binding.Security.Message.NegotiateServiceCredential = false;
@@ -542,22 +542,18 @@ namespace NVGClient {
    }
    //----------------------------------
    private Socket ConnectTo3D() {
-     IPEndPoint ep = null;
      Socket connectSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
      IPAddress ip = IPAddress.Parse(m_Cfg3DAddr);
-     ep = new IPEndPoint(ip, 6666);
+     IPEndPoint ep = new IPEndPoint(ip, 6666);
      try { connectSocket.Connect(ep); } catch(SocketException) { }
-     if(!connectSocket.Connected) {
-        MessageBox.Show("Can not connect to the 3D view");
-        return connectSocket;
-     } else return connectSocket;
+     if(!connectSocket.Connected) MessageBox.Show("Can not connect to the 3D view");
+     return connectSocket;
    }
    //----------------------------------
    private void SendPosition(Socket sok,string pos) {
       Encoding ascii = Encoding.ASCII;
       byte[] EndStr = new byte[1];
 
-      EndStr = new byte[1];
       string[] posSplit = pos.Split(',');
       byte[] byteData = ascii.GetBytes(posSplit[0]);
       sok.Send(byteData);
